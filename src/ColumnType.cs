@@ -1,0 +1,8 @@
+public enum ColumnType
+{
+    /// <summary>
+    /// Primary is 0, so a default-initialised ColumnType is Primary.
+    /// </summary>
+    Primary,
+    Secondary
+}

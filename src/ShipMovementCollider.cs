@@ -1,0 +1,10 @@
+using ZalveTec.Systems.Debug;
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour of its own.
+/// </summary>
+public class ShipMovementCollider : MonoBehaviour
+{
+    
+}
