@@ -26,5 +26,6 @@ public enum BrickEditorType
 	Random = 131072,
 	SlowMo = 262144,
 	MoveLeft = 524288,
-	Invisible = 1048576
+	Invisible = 1048576,
+	Multiball = 2097152
 }

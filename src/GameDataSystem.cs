@@ -1,6 +1,5 @@
 using ZalveTec.Systems;
 using UnityEngine;
-using ZalveTec.Systems.Debug;
 using ZalveTec.Utils;
 
 /// <summary>

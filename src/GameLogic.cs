@@ -118,6 +118,16 @@ public class GameLogic : MonoBehaviour,
     public void RegisterSystem(GameDataSystem System)
     {
         gameDataSystem = System;
+
+        // Upgrade 0 unlocks rockets; each rocket upgrade owned adds one rocket.
+        RocketsUnlocked = gameDataSystem.GetRocketUpgrade(0);
+        for (int i = 0; i < gameDataSystem.RocketUpgradePoolRef.Length; i++)
+        {
+            if (gameDataSystem.GetRocketUpgrade(i))
+            {
+                RocketCounter++;
+            }
+        }
     }
 
 	public void RegisterSystem(HotspotSystem System)

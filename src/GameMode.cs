@@ -3,15 +3,6 @@ using UnityEngine;
 using ZalveTec.Systems;
 using ZalveTec.Utils;
 
-public enum GameModeType {
-    Undefined,
-    Normal,
-    Unlimited,
-    Challenge,
-    Storm,
-    Evo
-}
-
 /// <summary>
 /// Base for each game mode: a Level hands it to GameLogic, which reports brick hits, ship hits,
 /// game over and a solved level to it.

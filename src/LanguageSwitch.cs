@@ -15,7 +15,7 @@ public class LanguageSwitch : MonoBehaviour, CBComponent<LocalisationSystem> {
 		// happens.
 		this.locaSystem.RegisterOnLanguageChangedCallback(this.OnLanguageChanged);
 
-		this.locaSystem.Manager.GetData();
+		this.locaSystem.Manager.GetData(null);
 
 		this.OnLanguageChanged();
 	}

@@ -137,7 +137,7 @@ public class LevelShared : MonoBehaviour, CBComponent<AudioSystem>, CBComponent<
         }
         else
         {
-            if (visibilityController.State == VisibilityState.Visible)
+            if (visibilityController.State == VisibilityState.Shown)
             {
                 pauseSystem.ResumeGame();
                 visibilityController.FadeOut();

@@ -49,7 +49,7 @@ public abstract class ResultController : MonoBehaviour, CBComponent<AudioSystem>
 		View.VisibilityController.FadeIn ();
 		// Yields false each frame until the fade-in reaches Visible, then true once; if the fade
 		// never finishes, this never ends.
-		while (View.VisibilityController.State != ZalveTec.UI.VisibilityController.StateEnum.Visible) {
+		while (View.VisibilityController.State != ZalveTec.UI.VisibilityState.Shown) {
 			yield return false;
 		}
 		yield return true;

@@ -1,4 +1,3 @@
-using ZalveTec.Systems.Debug;
 using UnityEngine;
 
 /// <summary>

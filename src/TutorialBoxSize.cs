@@ -1,0 +1,9 @@
+/// <summary>
+/// One TutorialBox per size in the TutorialView.
+/// </summary>
+public enum TutorialBoxSize
+{
+    Small,
+    Medium,
+    Large
+}

@@ -1,0 +1,13 @@
+namespace ZalveTec.UI
+{
+	/// <summary>
+	/// Visibility of a UI element as VisibilityController sets it.
+	/// </summary>
+	public enum VisibilityState
+	{
+		Shown,
+		Hidden,
+		FadingIn,
+		FadingOut
+	}
+}
