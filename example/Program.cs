@@ -34,6 +34,9 @@ static class Program
 				case "level":
 					Scenes.LevelButton.GetComponent<Button>().OnPointerClick(null);
 					break;
+				case "device":
+					UnityEngine.Object.FindObjectsOfType<InputDeviceManager>().First(m => m.Input.ToString().ToLower() == word[1]).GetComponent<Button>().OnPointerClick(null);
+					break;
 				case "touch":
 					Input.SetTouches(new Touch { position = Scenes.ColumnScreenPoint(int.Parse(word[1])) });
 					break;
@@ -64,7 +67,7 @@ static class Program
 				case "quit":
 					return;
 				default:
-					Console.WriteLine("Commands: level, touch <column 1-9>, release, stick <-1..1>, button <name> [up], back, unfocus, focus, wait <frames>, show, quit");
+					Console.WriteLine("Commands: device <touch|gamepad>, level, touch <column 1-9>, release, stick <-1..1>, button <name> [up], back, unfocus, focus, wait <frames>, show, quit");
 					continue;
 			}
 			EngineHost.Frame();

@@ -66,9 +66,18 @@ public static class Scenes
 		button.AddComponent<Button>();
 		button.AddComponent<Debug_LevelButton>().LevelPrefab = BuildLevel(mode, LoadLevelData(level));
 		Obj("Level button", button.transform).AddComponent<LocalisedUIText>().Key = Key("level_button");
+
+		// The settings menu's input choice: one button for each device.
+		foreach (InputDevice device in new[] { InputDevice.Touch, InputDevice.Gamepad })
+		{
+			GameObject choice = Obj(device + " input");
+			InputDeviceManager manager = choice.AddComponent<InputDeviceManager>();
+			manager.Input = device;
+			choice.AddComponent<Button>().onClick.AddListener(manager.ActivateInput);
+		}
 	}
 
-	static void BuildSystems()
+	public static void BuildSystems()
 	{
 		GameObject go = Obj("SystemManager");
 		go.AddComponent<SystemManager>();
