@@ -281,7 +281,7 @@ public static class Scenes
 		config.SlowMoDuration = 3f;
 		config.PulledBrickMovementSpeed = config.ShipMovementSpeed = 10f;
 		config.ShootSpeed = config.RocketSpeed = 15f;
-		config.RocketPrefab = Brick<Rocket>("Rocket", BrickType.None, false, r => r.ExplosionAnimation = Anim(r.gameObject, "Explode")).GetComponent<Rocket>();
+		config.RocketPrefab = Brick<Rocket>("Rocket", BrickType.Explosion, false, r => r.ExplosionAnimation = Anim(r.gameObject, "Explode")).GetComponent<Rocket>();
 
 		TouchController touch = logic.TouchController = logicGo.AddComponent<TouchController>();
 		touch.Logic = logic;

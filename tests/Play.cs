@@ -42,4 +42,15 @@ static class Play
 		Input.SetTouches();
 		EngineHost.Frames(frames);
 	}
+
+	/// <summary>
+	/// Adds the component, set by the function: for a test's own objects and SCL actions (an
+	/// SCLAction runs the commands on its object in the order they were added).
+	/// </summary>
+	public static T With<T>(this GameObject go, System.Action<T> set = null) where T : Component
+	{
+		T component = go.AddComponent<T>();
+		set?.Invoke(component);
+		return component;
+	}
 }

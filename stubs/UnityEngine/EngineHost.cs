@@ -58,6 +58,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// One frame of FrameTime: Start for new behaviours, Update, coroutines, due Invokes,
+        /// LateUpdate, the engine components' own work, end-of-frame coroutines, 2D physics, then
+        /// the deferred destroys and scene load.
+        /// </summary>
         public static void Frame()
         {
             Time.frameCount++;
@@ -95,11 +100,12 @@ namespace UnityEngine
             RunRoutines(true);
             Physics2D.Step(Time.deltaTime);
 
-            foreach (Object o in destroyQueue.ToArray())
+            Object[] doomed = destroyQueue.ToArray();
+            destroyQueue.Clear();
+            foreach (Object o in doomed)
             {
                 DestroyNow(o);
             }
-            destroyQueue.Clear();
             if (pendingScene >= 0)
             {
                 int index = pendingScene;

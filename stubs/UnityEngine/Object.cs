@@ -89,7 +89,9 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform)
             {
-                CopyTree(child.gameObject, map).transform.SetParent(go.transform, false);
+                Transform copy = CopyTree(child.gameObject, map).transform;
+                copy.parentT = go.transform;
+                go.transform.children.Add(copy);
             }
             return go;
         }

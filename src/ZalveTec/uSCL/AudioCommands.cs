@@ -119,10 +119,8 @@ namespace ZalveTec.uSCL
 			this.audioSystem = System;
 		}
 		
-		public void Enter()
+		public override void Enter()
 		{
-			// This Enter has no override keyword, so it hides the base method instead of replacing
-			// it.
 			audioSystem.PlayAudioSource();
 		}
 		/* End SCLCommand */
