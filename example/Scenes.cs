@@ -474,10 +474,10 @@ public static class Scenes
 			case BrickEditorType.Explosion:
 				return Brick<ExplosionBrick>(name, BrickType.Explosion, true, s =>
 				{
-					s.ExplosionAnimation = Anim(s.gameObject, "Explode");
 					s.Collider = s.GetComponent<BoxCollider2D>();
 					GameObject blast = Obj("Blast", s.transform);
 					blast.SetActive(false);
+					s.ExplosionAnimation = Anim(s.gameObject, "Explode", blast);
 					s.ExplosionCollider = Box(blast, 2.5f, 2.5f);
 					blast.AddComponent<Explosion>().AssociatedBrick = s.GetComponent<Brick>();
 				});
@@ -558,7 +558,7 @@ public static class Scenes
 		return states.Select(state => Anim(go, state)).ToArray();
 	}
 
-	static AnimationReference Anim(GameObject go, string state)
+	static AnimationReference Anim(GameObject go, string state, GameObject show = null)
 	{
 		Animator animator = go.GetComponent<Animator>();
 		if (animator == null)
@@ -566,7 +566,7 @@ public static class Scenes
 			animator = go.AddComponent<Animator>();
 			animator.AddState("Idle", 1f);
 		}
-		animator.AddState(state, 0.5f);
+		animator.AddState(state, 0.5f, show);
 		return new AnimationReference { Animator = animator, AnimationId = state };
 	}
 

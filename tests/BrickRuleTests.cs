@@ -56,13 +56,6 @@ public class BrickRuleTests
 	/// <summary>
 	/// Waits for the bomb to explode and turns its blast on, as the explosion clip does in the game.
 	/// </summary>
-	static void Blast()
-	{
-		ExplosionBrick bomb = Bricks.Select(b => b.Strategy).OfType<ExplosionBrick>().First();
-		Until(() => bomb.ExplosionAnimation.IsPlaying());
-		bomb.ExplosionCollider.gameObject.SetActive(true);
-	}
-
 	[Fact]
 	public void Job4_SpecialBricks()
 	{
@@ -73,7 +66,6 @@ public class BrickRuleTests
 		Play.Release(40);
 		Play.Touch(5);
 		Play.Release();
-		Blast();
 		EngineHost.Frames(60);
 		// The blast broke the blocks beside and above the bomb, not the one two columns away.
 		Assert.Single(Bricks);
@@ -84,10 +76,10 @@ public class BrickRuleTests
 	public void ProjectileHits_AreDecidedByTheTarget()
 	{
 		Play.Start();
-		EnterLevel(0.05f, "BRR21WSKX", "RRWRRRRRR");
+		EnterLevel(0.05f, "BRR21WKSX", "RRWRRRRRR");
 		PullAndShoot(1, 2, 3, 4, 5, 6, 7, 8, 9);
 		EngineHost.Frames(60);
-		Assert.Equal(new[] { "Blue", "", "", "Force2", "", "", "", "Block", "" }, Enumerable.Range(1, 9).Select(Left));
+		Assert.Equal(new[] { "Blue", "", "", "Force2", "", "", "Block", "", "" }, Enumerable.Range(1, 9).Select(Left));
 		Assert.Equal(1, Bricks.Select(b => b.Strategy).OfType<ForceBrick>().Single().Force);
 		Assert.False(Logic.SlowMoActive);
 	}
@@ -171,7 +163,6 @@ public class BrickRuleTests
 		EnterLevel(0.05f, "R---X----");
 		Play.Touch(5);
 		Play.Release();
-		Blast();
 		EngineHost.Frames(30);
 		Assert.False(Shared.Ship.transform.Find("Model").gameObject.activeSelf);
 		Assert.True(Logic.GameOver);

@@ -77,6 +77,7 @@ namespace UnityEngine
 
 		List<string> names = new List<string>();
 		List<float> lengths = new List<float>();
+		List<GameObject> shows = new List<GameObject>();
 		[NonSerialized] int current;
 		[NonSerialized] float time;
 
@@ -95,11 +96,22 @@ namespace UnityEngine
 			return (int)hash;
 		}
 
-		/// <summary>Stand-in only: adds a state of that length in seconds.</summary>
-		public void AddState(string name, float length)
+		/// <summary>
+		/// Stand-in only: adds a state of that length in seconds; an object it shows is active while the
+		/// state plays, as a clip that keys the object's active flag would have it.
+		/// </summary>
+		public void AddState(string name, float length, GameObject show = null)
 		{
 			names.Add(name);
 			lengths.Add(length);
+			shows.Add(show);
+		}
+
+		void Enter(int state)
+		{
+			shows[current]?.SetActive(false);
+			current = state;
+			shows[current]?.SetActive(true);
 		}
 
 		/// <summary>
@@ -117,7 +129,7 @@ namespace UnityEngine
 				time = normalizedTime * lengths[state];
 			else if (state != current)
 				time = 0f;
-			current = state;
+			Enter(state);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -137,7 +149,7 @@ namespace UnityEngine
 			time += dt * speed;
 			if (current > 0 && time >= lengths[current])
 			{
-				current = 0;
+				Enter(0);
 				time = 0f;
 			}
 		}
