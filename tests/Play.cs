@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using ZalveTec.Systems;
+using ZalveTec.uSCL;
 
 // The engine stand-in keeps one world per process: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -52,5 +55,72 @@ static class Play
 		T component = go.AddComponent<T>();
 		set?.Invoke(component);
 		return component;
+	}
+}
+
+/// <summary>
+/// A test's own small scene with the real systems, and the SCL pieces the tests build it from.
+/// </summary>
+static class Scl
+{
+	/// <summary>
+	/// What the Mark commands entered, in order.
+	/// </summary>
+	public static readonly List<string> Log = new List<string>();
+
+	public static string Logged => string.Join(",", Log);
+
+	/// <summary>
+	/// A fresh engine, the systems and the test's objects in one scene, loaded, one frame run.
+	/// </summary>
+	public static void Scene(System.Action build, string prefsFile = null)
+	{
+		EngineHost.Reset();
+		EngineHost.PrefsFile = prefsFile ?? Path.GetTempFileName();
+		Log.Clear();
+		EngineHost.RegisterScene("test", () => { Scenes.BuildSystems(); build(); });
+		EngineHost.LoadScene("test");
+		EngineHost.Frame();
+	}
+
+	public static T Get<T>() where T : CBSystem => Object.FindObjectOfType<T>();
+
+	public static PlayerPrefsEntryRef Entry(string name) => Get<PlayerPrefsSystem>().Entries.Find(e => e.name == name);
+
+	/// <summary>
+	/// An SCLAction object whose commands are added in order.
+	/// </summary>
+	public static SCLAction Act(string name, params System.Action<GameObject>[] commands)
+	{
+		SCLAction action = new GameObject(name).With<SCLAction>();
+		foreach (System.Action<GameObject> add in commands)
+		{
+			add(action.gameObject);
+		}
+		return action;
+	}
+
+	public static System.Action<GameObject> Do<T>(System.Action<T> set = null) where T : SCLCommand => go => go.With(set);
+
+	public static System.Action<GameObject> Mark(string text) => Do<Mark>(m => m.Text = text);
+
+	public static System.Action<GameObject> Wait(float seconds) => Do<WaitRandom>(w => w.Min = w.Max = seconds);
+
+	public static System.Action<GameObject> Call(MonoBehaviour behaviour, string method)
+	{
+		return Do<InvokeMethod>(c => { c.behaviour = behaviour; c.methodName = method; });
+	}
+}
+
+/// <summary>
+/// A test command: logs its text when entered.
+/// </summary>
+public class Mark : SCLCommand
+{
+	public string Text;
+
+	public override void Enter()
+	{
+		Scl.Log.Add(this.Text);
 	}
 }
