@@ -451,6 +451,7 @@ public class GameLogic : MonoBehaviour,
         LoadedBrick.IsBeingPulled = true;
         //Adjust Position according to ship
         LoadedBrick.transform.position = ShipStorage.position;
+        LoadedBrick.Rigidbody.velocity = Vector2.zero;
         this.Ship.ShowLoadedBrick(LoadedBrick);
 
         ThrowGameEvent(GameEvent.LoadBrick);

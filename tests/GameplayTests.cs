@@ -97,7 +97,8 @@ public class GameplayTests
 		Play.Start();
 		Play.EnterLevel();
 		Play.Touch(2);
-		Play.Release(60);
+		// Held for five seconds, the loaded brick stays on the ship and is still shot.
+		Play.Release(360);
 		Assert.Equal(2, ShipColumn);
 		Assert.Equal(BrickColor.Red, ((ColorBrick)Logic.LoadedBrick.Strategy).Color);
 		Play.Touch(2);

@@ -104,11 +104,39 @@ public class LocalisationTests
 			AudioClip fallback = AudioClip.Create("Default speech", 1f);
 			Manager.CurrentLanguage.DefaultSpeech = fallback;
 
+			string wav = Path.Combine(EngineHost.ResourcesRoot, "LocalisationBundles", "English", "Speech", "level_button.wav");
+			Directory.CreateDirectory(Path.GetDirectoryName(wav));
+			using (var writer = new BinaryWriter(File.Create(wav)))
+			{
+				// Half a second of silence: 8000 Hz, mono, 16 bits, so 16000 bytes a second.
+				writer.Write("RIFF".ToCharArray());
+				writer.Write(36 + 8000);
+				writer.Write("WAVEfmt ".ToCharArray());
+				writer.Write(16);
+				writer.Write((short)1);
+				writer.Write((short)1);
+				writer.Write(8000);
+				writer.Write(16000);
+				writer.Write((short)2);
+				writer.Write((short)16);
+				writer.Write("data".ToCharArray());
+				writer.Write(8000);
+				writer.Write(new byte[8000]);
+			}
+
 			LocalisationData data = Manager.GetData(Key("level_button"));
 			Assert.Equal("Type,Phoneme,Time\nP,AI,0.5\n", data.GetLipSync().text);
-			Assert.Same(fallback, data.GetSpeech());
-			Assert.Null(Manager.GetData(Key("level_solved")).GetLipSync());
-			Assert.Same(fallback, Manager.GetData(Key("level_solved")).GetSpeech());
+			Assert.Equal(("level_button", 0.5f), (data.GetSpeech().name, data.GetSpeech().length));
+			Assert.Same(data.GetSpeech(), Manager.GetData(Key("level_button")).GetSpeech());
+
+			TextWriter console = System.Console.Out;
+			var log = new StringWriter();
+			System.Console.SetOut(log);
+			LocalisationData solved = Manager.GetData(Key("level_solved"));
+			System.Console.SetOut(console);
+			Assert.Null(solved.GetLipSync());
+			Assert.Same(fallback, solved.GetSpeech());
+			Assert.Contains("Speech ( level_solved ) in language ( English ) not found.", log.ToString());
 		});
 	}
 }

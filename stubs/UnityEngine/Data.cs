@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not the real engine): PlayerPrefs (kept in a file), Resources (JSON and text files), ScriptableObject, TextAsset and Debug.
+// Stand-in for the Unity engine (not the real engine): PlayerPrefs (kept in a file), Resources (JSON, text and WAV files), ScriptableObject, TextAsset and Debug.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +53,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Resources/&lt;path&gt;.json becomes a ScriptableObject of the asked type (its serialized fields
-    /// by name); Resources/&lt;path&gt;.txt a TextAsset. A loaded asset is the same object on each load.
+    /// by name); Resources/&lt;path&gt;.txt a TextAsset; Resources/&lt;path&gt;.wav an AudioClip of the file's
+    /// length. A loaded asset is the same object on each load.
     /// </summary>
     public static class Resources
     {
@@ -79,12 +80,45 @@ namespace UnityEngine
                     asset = ScriptableObject.Create(type, so => Fill(so, json.RootElement));
                 }
             }
+            else if (type.IsAssignableFrom(typeof(AudioClip)) && File.Exists(file + ".wav"))
+            {
+                asset = AudioClip.Create(Path.GetFileName(path), WavLength(file + ".wav"));
+            }
             if (asset != null)
             {
                 asset.name = Path.GetFileName(path);
                 loaded[(path, type)] = asset;
             }
             return asset;
+        }
+
+        /// <summary>
+        /// Seconds of a RIFF WAVE file: the size of its data chunk over the byte rate in its fmt chunk.
+        /// </summary>
+        private static float WavLength(string file)
+        {
+            using (var reader = new BinaryReader(File.OpenRead(file)))
+            {
+                reader.BaseStream.Position = 12;
+                int byteRate = 0;
+                while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
+                {
+                    string id = new string(reader.ReadChars(4));
+                    int size = reader.ReadInt32();
+                    long next = reader.BaseStream.Position + size + (size & 1);
+                    if (id == "fmt ")
+                    {
+                        reader.BaseStream.Position += 8;
+                        byteRate = reader.ReadInt32();
+                    }
+                    else if (id == "data")
+                    {
+                        return (float)size / byteRate;
+                    }
+                    reader.BaseStream.Position = next;
+                }
+            }
+            return 0f;
         }
 
         private static void Fill(object target, JsonElement json)
