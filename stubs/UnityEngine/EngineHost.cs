@@ -204,15 +204,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Forgets all objects (they count as destroyed), scenes, input, time and the preferences
-        /// held in memory.
+        /// Destroys all objects, as the engine does when play stops (OnDisable and OnDestroy are
+        /// sent), and forgets scenes, input, time and the preferences held in memory.
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
+            foreach (GameObject go in objects.ToArray())
             {
+                go.components.ToList().ForEach(c => c.Shutdown());
                 go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
             }
             objects.Clear();
             routines.Clear();
