@@ -32,7 +32,7 @@ public class AudioTests
 			group.Clips = new[] { hit };
 			Scl.Act("Sounds", Scl.Do<SetMusic>(c => c.Music = Music(AudioClip.Create("Intro", 1f))), Scl.Do<PlaySFXGroup>(c => c.SFXGroup = group),
 				Scl.Do<Play2DSound>(c => c.Clip = beep), Scl.Do<PlaySound>(c => { c.Source = speaker; c.Clip = voice; })).ExecuteOnStart = true;
-			volume = Scl.Act("Volume", Scl.Do<SetVolume>(c => c.Volume = 0.5f));
+			volume = Scl.Act("Volume", Scl.Do<SetVolume>(c => c.Volume = 0.5f), Scl.Do<SetVolume>(c => { c.Type = VolumeType.Sound; c.Volume = 0.25f; }));
 			mute = Scl.Act("Mute", Scl.Do<ToggleMusicMute>(), Scl.Do<ToggleSoundMute>());
 		}, prefsFile);
 		AudioSystem audio = Scl.Get<AudioSystem>();
@@ -50,6 +50,7 @@ public class AudioTests
 
 		volume.Execute();
 		Assert.Equal(0.5f, audio.BackgroundMusic2.Volume);
+		Assert.All(audio.EffectsPool.Sources.Concat(audio.SpeechPool.Sources), s => Assert.Equal(0.25f, s.volume));
 		audio.SetMusicEffect(AudioSystem.BackgroundMusicEffect.SlowDown);
 		Assert.Equal(0.5f, audio.BackgroundMusic2.Source.pitch);
 		audio.ClearMusicEffects();
@@ -100,5 +101,11 @@ public class AudioTests
 		Assert.False(audio.BackgroundMusic2.isPlaying);
 		audio.SetMusic(music);
 		Assert.True(audio.BackgroundMusic2.isPlaying);
+
+		// Switched to a track without an intro while an intro plays, the loop takes volume changes.
+		audio.SetMusic(Music(AudioClip.Create("Intro", 5f)));
+		audio.SetMusic(Music(null));
+		audio.SetVolume(0.5f);
+		Assert.Equal(0.5f, audio.BackgroundMusic2.Volume);
 	}
 }

@@ -39,7 +39,17 @@ public class LipSyncTests
 		SkinnedMeshRenderer mouth = animator.GetComponent<SkinnedMeshRenderer>();
 		string Weights() => string.Join(",", Enumerable.Range(0, 3).Select(i => mouth.GetBlendShapeWeight(i)));
 
-		animator.Play(new TextAsset("Type,Phoneme,Time\nW,hello,0.4\nP,AI,0.5\nP,O,1.0\nP,rest,1.5\n"));
+		// Timings are read with a dot under a culture that writes decimals with a comma too.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			animator.Play(new TextAsset("Type,Phoneme,Time\nW,hello,0.4\nP,AI,0.5\nP,O,1.0\nP,rest,1.5\n"));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 		EngineHost.Frames(36);
 		Assert.Equal("80,0,0", Weights());
 		EngineHost.Frames(36);

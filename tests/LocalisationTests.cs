@@ -35,7 +35,7 @@ public class LocalisationTests
 		string english = Path.Combine(root, "LocalisationBundles", "English");
 		Directory.CreateDirectory(Path.Combine(english, "LipSync"));
 		File.Copy(Path.Combine(real, "LocalisationBundles", "LocalisationDatabase.json"), Path.Combine(root, "LocalisationBundles", "LocalisationDatabase.json"));
-		File.WriteAllText(Path.Combine(english, "English.json"), "{ \"DefaultText\": \"?\", \"HasSpeech\": true, \"Text\": [ { \"key\": \"level_button\", \"text\": \"Own\" } ],"
+		File.WriteAllText(Path.Combine(english, "English.json"), "{ \"DefaultText\": \"?\", \"HasSpeech\": true, \"HasLipSync\": true, \"Text\": [ { \"key\": \"level_button\", \"text\": \"Own\" } ],"
 			+ " \"Speech\": [ { \"key\": \"level_button\", \"path\": \"LocalisationBundles/English/Speech/level_button\" } ] }");
 		File.WriteAllText(Path.Combine(english, "LipSync", "level_button.txt"), "Type,Phoneme,Time\nP,AI,0.5\n");
 		try

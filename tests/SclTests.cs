@@ -218,6 +218,12 @@ public class SclTests
 		system.SetHotspotInteractionState(false);
 		EngineHost.Frames(2);
 		Assert.Equal("select,execute,deselect,select,deselect", Scl.Logged);
+		Assert.Null(system.GetSelectedHotspot());
+		// Turned on again, the hotspot still under the pointer is selected again.
+		system.SetHotspotInteractionState(true);
+		EngineHost.Frame();
+		Assert.Same(hotspot, system.GetSelectedHotspot());
+		Assert.EndsWith("deselect,select", Scl.Logged);
 	}
 
 	[Fact]
@@ -228,11 +234,16 @@ public class SclTests
 
 		table.AddVariable("lives", ValueType.Int, new Value(3));
 		table.AddVariable("lives", ValueType.String, new Value("three"));
+		table.AddVariable("name", ValueType.String, new Value("Ann"));
 		table.SetValue("lives", new Value(2));
 		Assert.Equal(2, table.GetValue(ValueType.Int, "lives").IntValue);
 		Assert.Equal("three", table.GetValue(ValueType.String, "lives").StringValue);
 		Assert.Equal(new[] { "lives" }, table.GetNames(ValueType.Int));
 		Assert.Throws<System.ArgumentException>(() => table.AddVariable("lives", ValueType.String, new Value("two")));
+		// The refused name leaves the table as it was, and later adds work.
+		table.AddVariable("level", ValueType.String, new Value("one"));
+		Assert.Equal(new[] { "lives", "name", "level" }, table.GetNames(ValueType.String));
+		Assert.Equal("three", table.GetValue(ValueType.String, "lives").StringValue);
 
 		table.RemoveVariable(ValueType.Int, "lives");
 		Assert.Empty(table.GetNames(ValueType.Int));
@@ -273,5 +284,16 @@ public class SclTests
 		view.Hide();
 		Assert.Equal(VisibilityState.Hidden, view.State);
 		Assert.EndsWith("show,hide", Scl.Logged);
+
+		// Forced during a fade, hide and show still stand when the fade ends.
+		view.FadeIn();
+		view.Hide();
+		EngineHost.Frames(20);
+		Assert.Equal(VisibilityState.Hidden, view.State);
+		view.Show();
+		view.FadeOut();
+		view.Show();
+		EngineHost.Frames(20);
+		Assert.Equal(VisibilityState.Shown, view.State);
 	}
 }

@@ -29,6 +29,11 @@ public class SimonTests
 		// The sequence is shown through the success actions, one after another.
 		EngineHost.Frames(30);
 		Assert.Single(Scl.Log);
+		// Presses while the sequence is shown are not judged.
+		foreach (System.Action press in click.Values)
+		{
+			press();
+		}
 		EngineHost.Frames(150);
 		string[] sequence = Scl.Log.ToArray();
 		Assert.Equal(3, sequence.Length);
@@ -39,6 +44,9 @@ public class SimonTests
 			click[colour]();
 			EngineHost.Frames(20);
 		}
+		Assert.Equal(string.Join(",", sequence) + ",won", Scl.Logged);
+		// Once the whole sequence is matched, presses wait for the next challenge.
+		click["red"]();
 		Assert.Equal(string.Join(",", sequence) + ",won", Scl.Logged);
 
 		// A new challenge: a wrong first click fails it.

@@ -244,9 +244,8 @@ namespace ZalveTec.LipSync
             for (int x = 0; x < phonemeLines.Count; x++)
             {
                 string[] csvLine = phonemeLines[x].Split(',');
-                // float.Parse follows the current culture's decimal separator and throws on bad
-                // text.
-                timings[x] = float.Parse(csvLine[2].Trim());
+                // Timings are written with a dot, whatever the device's culture; bad text throws.
+                timings[x] = float.Parse(csvLine[2].Trim(), System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return timings;

@@ -98,8 +98,8 @@ namespace ZalveTec.Localisation
             }
 
             TextAsset lipSyncData = null;
-            // Lip-sync data is looked for only when the language has speech.
-            if (language.HasSpeech)
+            // Lip-sync data is looked for only when the language has speech and lip sync.
+            if (language.HasSpeech && language.HasLipSync)
             {
                 string lipPath = LanguagePath + "/" + language.name + "/" + LipSyncDir + "/" + keyData.key;
                 lipSyncData = Resources.Load<TextAsset>(lipPath);

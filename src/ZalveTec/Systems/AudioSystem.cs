@@ -212,6 +212,18 @@ namespace ZalveTec.Systems
 
         public float GetVolume() { return currentMusicVolume; }
 
+        /* SOUNDS */
+        /// <summary>
+        /// Clamps to 0..1 and scales by each pool's master volume, as SetVolume does for music.
+        /// </summary>
+        public void SetSoundVolume(float volume)
+        {
+            volume = Mathf.Clamp(volume, 0.0f, 1.0f);
+            EffectsPool.SetMasterVolume(volume * MasterEffectsVolume);
+            SpeechPool.SetMasterVolume(volume * MasterSpeechVolume);
+            MenuEffectsPool.SetMasterVolume(volume * MasterMenuEffectsVolume);
+        }
+
         /// <summary>
         /// Clearing currentMusic lets the same track be started again by SetMusic.
         /// </summary>
@@ -293,6 +305,7 @@ namespace ZalveTec.Systems
                 // volume straight away.
                 BackgroundMusic1.Play(null, false, calculateVolume(1.0f));
                 BackgroundMusic2.Play(music.Loop, true, calculateVolume(1.0f));
+                settingMusic = false;
             }
 
             currentMusic = music;

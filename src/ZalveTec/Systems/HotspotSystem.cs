@@ -47,10 +47,13 @@ namespace ZalveTec.Systems
 		/// <param name="enabled">If set to <c>true</c> hotspot is enabled.</param>
 		public void SetHotspotInteractionState (bool enabled) 
 		{
-			// Disabling deselects the current hotspot so its OnDeselect runs. The reference itself
-			// is kept.
+			// Disabling deselects the current hotspot so its OnDeselect runs, and clears the
+			// selection, so the hotspot is selected again once enabled.
 			if (! enabled && selectedHotspot != null)
+			{
 				selectedHotspot.DeSelect();
+				selectedHotspot = null;
+			}
 
 			hotspotInteractionEnabled = enabled;
 		}

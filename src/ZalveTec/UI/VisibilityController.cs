@@ -212,8 +212,9 @@ namespace ZalveTec.UI
 			}
 		
 			// State is set before the queued event is replayed, so a queued FadeOut starts from
-			// Shown right away.
-			State = VisibilityState.Shown;
+			// Shown right away; a Show or Hide during the fade has already set it.
+			if (State == VisibilityState.FadingIn)
+				State = VisibilityState.Shown;
 
 			CheckForLastEvent();
 			
@@ -232,8 +233,10 @@ namespace ZalveTec.UI
 				yield return false;
 			}
 			
-			// Set before replay, so a queued FadeIn starts from Hidden right away.
-			State = VisibilityState.Hidden;
+			// Set before replay, so a queued FadeIn starts from Hidden right away; a Show or Hide
+			// during the fade has already set it.
+			if (State == VisibilityState.FadingOut)
+				State = VisibilityState.Hidden;
 
 			CheckForLastEvent();
 			

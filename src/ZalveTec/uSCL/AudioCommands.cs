@@ -238,9 +238,6 @@ namespace ZalveTec.uSCL
 	[SCLCommandCategory("Audio")]
 	public class SetVolume : SCLCommand, CBComponent<AudioSystem>
 	{
-		/// <summary>
-		/// Type is shown in the inspector but Enter passes only Volume to the audio system.
-		/// </summary>
 		public VolumeType Type;
 		public float Volume;
 		private AudioSystem audioSystem;
@@ -253,7 +250,10 @@ namespace ZalveTec.uSCL
 		
 		public override void Enter()
 		{
-			audioSystem.SetVolume(Volume);
+			if (Type == VolumeType.Sound)
+				audioSystem.SetSoundVolume(Volume);
+			else
+				audioSystem.SetVolume(Volume);
 		}
 		
 		public override string StringDescription ()

@@ -15,12 +15,10 @@ namespace ZalveTec.uSCL
 			
 	   public override bool IsDone ()
 	    {
-		    // Without wait the command finishes on the same step, and the called action runs
-		    // alongside this one.
-		    if(wait)
+		    // Without wait, or without a script, the command finishes on the same step, and the
+		    // called action runs alongside this one.
+		    if(wait && script != null)
 		    {
-			    // script is not null-checked here; if it is unassigned and wait is set, Enter only
-			    // logs a warning and this line is still reached.
 			    return !script.isActive();
 		    }
 		    return true;
@@ -64,8 +62,8 @@ namespace ZalveTec.uSCL
 	    public override bool IsDone ()
 	    {
 		    // Same rule as CallAction: with Wait, this command stays active until List reports it
-		    // is inactive. List is not null-checked.
-		    if(Wait)
+		    // is inactive.
+		    if(Wait && List != null)
 		    {
 			    return !List.isActive();
 		    }

@@ -67,8 +67,9 @@ namespace ZalveTec.uSCL
 			entry.name = name;
 			entry.value = initialval;
 			
-			// Added to the list before the rebuild. A name already present makes Dictionary.Add
-			// throw during the rebuild.
+			// A name already present throws before the list changes.
+			if (EntryList.Exists(e => e.name == name))
+				throw new ArgumentException("A variable named '" + name + "' already exists.");
 			EntryList.Add(entry);
 			UpdateDictionary();
 		}

@@ -108,6 +108,11 @@ namespace ZalveTec.uSCLExample
 		/// </summary>
 		private int difficulty;
 
+		/// <summary>
+		/// True while StartNextChallenge plays the sequence back; clicks are ignored meanwhile.
+		/// </summary>
+		private bool showingSequence;
+
 		#endregion
 
 
@@ -130,9 +135,10 @@ namespace ZalveTec.uSCLExample
 		[ExposeMethod]
 		public void RedClicked()
 		{
-			// Clicks are ignored while this colour's success or fail action is still playing, so a
-			// press during feedback is not counted.
-			if (! ActionLinks.succ_red.isActive() && ! ActionLinks.fail_red.isActive())
+			// Clicks are ignored while the sequence is shown, once the whole sequence is matched, and
+			// while this colour's success or fail action is still playing, so a press during
+			// feedback is not counted.
+			if (! showingSequence && currentChallenge.index < currentChallenge.sequence.Length && ! ActionLinks.succ_red.isActive() && ! ActionLinks.fail_red.isActive())
 			{
 				if (currentChallenge.sequence[currentChallenge.index] == NextColor.Red)
 				{
@@ -158,7 +164,7 @@ namespace ZalveTec.uSCLExample
 		public void BlueClicked()
 		{
 			// Same rule as RedClicked, for blue.
-			if (! ActionLinks.succ_blue.isActive() && ! ActionLinks.fail_blue.isActive())
+			if (! showingSequence && currentChallenge.index < currentChallenge.sequence.Length && ! ActionLinks.succ_blue.isActive() && ! ActionLinks.fail_blue.isActive())
 			{	
 				if (currentChallenge.sequence[currentChallenge.index] == NextColor.Blue)
 				{
@@ -182,7 +188,7 @@ namespace ZalveTec.uSCLExample
 		public void GreenClicked()
 		{
 			// Same rule as RedClicked, for green.
-			if (! ActionLinks.succ_green.isActive() && ! ActionLinks.fail_green.isActive())
+			if (! showingSequence && currentChallenge.index < currentChallenge.sequence.Length && ! ActionLinks.succ_green.isActive() && ! ActionLinks.fail_green.isActive())
 			{
 				if (currentChallenge.sequence[currentChallenge.index] == NextColor.Green)
 				{
@@ -210,6 +216,7 @@ namespace ZalveTec.uSCLExample
 		{
 			// A new challenge replaces the old one and its progress.
 			currentChallenge = new Challenge(difficulty);
+			showingSequence = true;
 
 			// Each colour is shown by running its success action, waiting until it ends, then
 			// pausing 0.5 s. Three colours add at least 1.5 s of pauses.
@@ -244,6 +251,7 @@ namespace ZalveTec.uSCLExample
 						break;
 				}
 			}
+			showingSequence = false;
 		}
 
 		#endregion
