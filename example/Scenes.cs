@@ -199,6 +199,11 @@ public static class Scenes
 
 		SCLAction play = Act(go.transform, "Play", Do<PauseGame>(), Do<BlockPauseGame>(), Do<GenerateBABLevel>(c => c.Generator = generator),
 			Do<PrepareCountdown>(), Do<Countdown>(), Do<ResumeGame>(), Do<BlockPauseGame>(c => c.Unblock = true));
+		if (level.GameMode is TimeTrial)
+		{
+			// The clock starts once the countdown is over.
+			Call(level.GameMode, "StartTimer")(play.gameObject);
+		}
 		SCLAction lose = Act(go.transform, "Lose", Do<GameOver>(), Do<PauseGame>(), Do<BlockPauseGame>());
 		phases.Phases = new List<GamePhase>();
 		for (int wave = 1; wave <= (mode == GameModeType.Survival ? 3 : 1); wave++)
@@ -359,12 +364,12 @@ public static class Scenes
 		mvc.LevelShared = shared;
 		mvc.Model = mvc.gameObject.AddComponent<ResultModel>();
 		mvc.Model.ResultValue = new Value(0);
-		LocalisationDatabase.KeyData solved = Key("level_solved");
+		LocalisationDatabase.KeyData solved = Key("level_solved"), gameOver = Key("game_over");
 		mvc.AvailableController = new[]
 		{
-			Result<DefaultModeResult>(mvc, GameModeType.Default, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.LevelSolvedAction = s; c.GameOverAction = o; }),
-			Result<TimeTrialResult>(mvc, GameModeType.TimeTrial, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.LevelSolvedAction = s; c.GameOverAction = o; }),
-			Result<SurvivalResult>(mvc, GameModeType.Survival, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.LevelSolvedAction = s; c.GameOverAction = o; }),
+			Result<DefaultModeResult>(mvc, GameModeType.Default, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.GameOverText = gameOver; c.LevelSolvedAction = s; c.GameOverAction = o; }),
+			Result<TimeTrialResult>(mvc, GameModeType.TimeTrial, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.GameOverText = gameOver; c.LevelSolvedAction = s; c.GameOverAction = o; }),
+			Result<SurvivalResult>(mvc, GameModeType.Survival, (c, s, o) => { c.CountDuration = 0.25f; c.LevelSolvedText = solved; c.GameOverText = gameOver; c.LevelSolvedAction = s; c.GameOverAction = o; }),
 		};
 
 		TutorialView tutorial = shared.TutorialView = Obj("Tutorial view").AddComponent<TutorialView>();

@@ -29,10 +29,13 @@ public abstract class ABrickStrategy : MonoBehaviour
 	{}
 
     /// <summary>
-    /// Default border behaviour: report the brick as lost and remove it.
+    /// Default border behaviour: report the brick as lost and remove it; at the bottom collider,
+    /// which does both itself, nothing more.
     /// </summary>
     public virtual void OnHitBorder(GameObject other)
     {
+        if (other.GetComponent<BottomCollider>() != null)
+            return;
         this.Brick.ReportOutOfLevel();
         this.Brick.RemoveBrick();   
     }

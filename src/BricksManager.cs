@@ -54,6 +54,7 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
         toDestroy.ForEach(delegate(GameObject child) { DestroyImmediate(child); });
 
         this.ActiveBricks.Clear();
+        this.RemoveBricks.Clear();
     }
 
 	public void ActivateSlowMotion(float fallspeed)

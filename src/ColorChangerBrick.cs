@@ -63,6 +63,10 @@ public class ColorChangerBrick : ColorBrick
             if (EnumUtilities.HasFlag(colors, this.Color))
                 return;
         }        
+
+        // Blue is not allowed either: on round the cycle to the next allowed colour.
+        if (colors != 0)
+            this.SwitchColor();
     }
 
     private void SetAnimation()

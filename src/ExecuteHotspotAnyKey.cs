@@ -16,9 +16,8 @@ public class ExecuteHotspotAnyKey : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
-		// anyKey stays true while held, so Execute is called every frame. Hotspot.Execute ignores
-		// calls while OnExecute runs.
-		if (Input.anyKey && hs != null && hs.IsSelected())
+		// Once for each key press, however long the key is held.
+		if (Input.anyKeyDown && hs != null && hs.IsSelected())
 		{
 			hs.Execute();
 		}

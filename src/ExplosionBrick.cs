@@ -37,11 +37,12 @@ public class ExplosionBrick : ABrickStrategy
     }
 
     /// <summary>
-    /// Cannot be pulled after being hit. Each hit restarts the animation and starts another wait
-    /// coroutine.
+    /// Cannot be pulled after being hit. A hit while the explosion plays changes nothing.
     /// </summary>
     public override void OnHitAsTarget(Brick otherBrick)
     {
+        if (this.ExplosionAnimation.IsPlaying())
+            return;
         this.Brick.HitFeedback();
         this.Brick.Strategy.IsPullable = false;
         this.Brick.ReportSuccessHit();

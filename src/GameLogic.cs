@@ -264,13 +264,12 @@ public class GameLogic : MonoBehaviour,
         {
             //calculate movement of pulled brick (to ship)
             var distance = this.Ship.CachedTransform.position - PulledBrick.transform.position;
-            // The direction is not normalised, so at constant speed velocity scales with distance:
-            // 4 units away at speed 2 gives 8, and the brick slows as it nears.
+            // At constant speed the brick slows only to stop at the ship in the last frame.
             Vector2 direction = distance;
 
             if (Config.PulledBrickMovement == MovementType.ConstantSpeed)
             {
-                PulledBrick.Rigidbody.velocity = direction * Config.PulledBrickMovementSpeed;
+                PulledBrick.Rigidbody.velocity = direction.normalized * Mathf.Min(Config.PulledBrickMovementSpeed, direction.magnitude / Time.deltaTime);
             }
 
             // Arrival is tested in the same frame the velocity is set, so a brick inside the
@@ -503,8 +502,8 @@ public class GameLogic : MonoBehaviour,
 
     public void Pull()
     {
-        // Only the primary column may pull, and only when nothing is pulled or loaded.
-        if(LoadedBrick == null && PulledBrick == null && ShipColumn.Type == ColumnType.Primary)
+        // Only a primary column under the ship may pull, and only when nothing is pulled or loaded.
+        if(LoadedBrick == null && PulledBrick == null && ShipColumn != null && ShipColumn.Type == ColumnType.Primary)
         {
             //get using raycast
             RaycastAnchor2D ray = ShipColumn.RaycastAnchor;

@@ -39,7 +39,7 @@ public class GamePadControllerMovementState : GamePadControllerBaseState {
 	}
 
 	/// <summary>
-	/// Speed grows with the remaining distance, so the ship slows down as it nears the column;
+	/// The ship moves at the configured speed, slowing only to stop on the column in the last frame;
 	/// other movement types are not set here.
 	/// </summary>
 	public override void Update() {
@@ -49,7 +49,7 @@ public class GamePadControllerMovementState : GamePadControllerBaseState {
 			float d = this.Controller.TargetColumn.CachedTransform.position.x - gl.Ship.CachedTransform.position.x;
 
 			if (gl.Config.ShipMovementType == MovementType.ConstantSpeed) {
-				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * d * gl.Config.ShipMovementSpeed;
+				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * UnityEngine.Mathf.Clamp(d / UnityEngine.Time.deltaTime, -gl.Config.ShipMovementSpeed, gl.Config.ShipMovementSpeed);
 			}
 		}
 	}

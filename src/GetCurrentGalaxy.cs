@@ -23,11 +23,11 @@ public class GetCurrentGalaxy : SCLCommand, CBComponent<GameDataSystem>, CBCompo
     }
 
     /// <summary>
-    /// Nothing is stored unless both systems have been registered.
+    /// Nothing is stored unless both systems have been registered and an entry is linked.
     /// </summary>
     public override void Enter()
     {
-        if(this.gameDataSystem != null && this.playerPrefsSystem != null)
+        if(this.gameDataSystem != null && this.playerPrefsSystem != null && this.PlayerPref != null)
             this.playerPrefsSystem.SetInt(this.PlayerPref.name, this.gameDataSystem.CurrentGalaxy);
     }
 

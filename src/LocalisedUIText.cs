@@ -23,10 +23,11 @@ public class LocalisedUIText : UnityEngine.MonoBehaviour, CBComponent<Localisati
     }
 
     /// <summary>
-    /// If RegisterSystem was never called, localizationSystem is null here.
+    /// Without a registered system there is no callback to remove.
     /// </summary>
     void OnDestroy() {
-        localizationSystem.DeregisterOnLanguageChangedCallback(this.UpdateText);
+        if(localizationSystem != null)
+            localizationSystem.DeregisterOnLanguageChangedCallback(this.UpdateText);
     }
 
     /// <summary>

@@ -64,8 +64,13 @@ public class WaitForHSWDismiss : SCLCommand
     public override void Enter()
     {
         dismissed = !OVRManager.isHSWDisplayed;
-        // The handler is added on every Enter and never removed.
+        // Added on every Enter and removed on Exit.
         OVRManager.HSWDismissed += OnHSWDismissed;
+    }
+
+    public override void Exit()
+    {
+        OVRManager.HSWDismissed -= OnHSWDismissed;
     }
 
     public override bool IsDone()

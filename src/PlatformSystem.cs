@@ -76,8 +76,8 @@ public class PlatformSystem : CBSystem
 
 	private void UpdateErrors ()
 	{
-		// The first pass starts every error as Fixed; later passes mark all as Ongoing, so an
-		// error not re-checked below counts as present.
+		// The first pass starts every error as Fixed; later passes turn an error found new in the
+		// pass before into Ongoing.
 		if (Errors == null) {
 			Errors = new Dictionary<PlatformErrorType, PlatformErrorState> ();
 			foreach (PlatformErrorType errorType in EnumUtilities.GetValues<PlatformErrorType>()) {
@@ -85,7 +85,8 @@ public class PlatformSystem : CBSystem
 			}
 		} else {
 			foreach (PlatformErrorType errorType in EnumUtilities.GetValues<PlatformErrorType>()) {
-				Errors[errorType] = PlatformErrorState.Ongoing;
+				if (Errors[errorType] == PlatformErrorState.New)
+					Errors[errorType] = PlatformErrorState.Ongoing;
 			}
 		}
 
@@ -96,26 +97,25 @@ public class PlatformSystem : CBSystem
 				if (Errors [PlatformErrorType.MissingGamepad] == PlatformErrorState.Fixed) {
 
 					Errors [PlatformErrorType.MissingGamepad] = PlatformErrorState.New;
-					if (MissingGampadHandler != null && !MissingGampadHandler.OnErrorDetected.isActive ())
+					if (MissingGampadHandler != null)
 					{
-						MissingGampadHandler.OnErrorDetected.Execute ();
+						MissingGampadHandler.ErrorDetected ();
 					}
 				}
 			} else {
-				// Reaches Fixed only from Ongoing; a New entry from the same pass is never seen
-				// here because every later pass resets entries to Ongoing first.
+				// Reaches Fixed only from Ongoing; a New entry is never seen here because the next
+				// pass turns it into Ongoing first.
 				if (Errors [PlatformErrorType.MissingGamepad] == PlatformErrorState.Ongoing) {
 					Errors [PlatformErrorType.MissingGamepad] = PlatformErrorState.Fixed;
-					if (MissingGampadHandler != null && !MissingGampadHandler.OnErrorResolved.isActive ())
+					if (MissingGampadHandler != null)
 					{
-						MissingGampadHandler.OnErrorResolved.Execute ();
+						MissingGampadHandler.ErrorResolved ();
 					}
 				}
 			}
 		}
 
-		// Every error type must be Fixed; for example, with no gamepad required, MissingGamepad
-		// stays Ongoing after the first pass, so the callback cannot fire.
+		// Every error type must be Fixed.
 		bool noErrors = true;
 		foreach (PlatformErrorType errorType in EnumUtilities.GetValues<PlatformErrorType>()) {
 			noErrors = noErrors && Errors[errorType] == PlatformErrorState.Fixed;

@@ -37,6 +37,7 @@ public class ProceedTutorialBox : SCLCommand {
 
     public override void Enter()
     {
+        ProceedAction = null;
         if (LevelShared != null)
         {
             var box = LevelShared.TutorialView.ActiveBox;

@@ -16,7 +16,7 @@ public class ScrollParallaxElement : MonoBehaviour
 	private void Awake ()
 	{
 		RectTransform = GetComponent<RectTransform> ();
-		LockedPosition = Vector2.zero;
+		LockedPosition = RectTransform.localPosition;
 	}
 
 	/// <summary>

@@ -29,12 +29,11 @@ public class ShowTutorialPointer : SCLCommand {
     }
 
     /// <summary>
-    /// Action is only set when the level instance and pointer exist, so Wait without them reaches a
-    /// null action here.
+    /// Finishes at once when no action was started, as without the level instance or its pointer.
     /// </summary>
     public override bool IsDone()
     {
-        if (Wait)
+        if (Wait && Action != null)
         {
             return !Action.isActive();
         }

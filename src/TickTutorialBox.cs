@@ -36,6 +36,7 @@ public class TickTutorialBox : SCLCommand {
 
     public override void Enter()
     {
+        TickAction = null;
         if (LevelShared != null)
         {
             var box = LevelShared.TutorialView.ActiveBox;

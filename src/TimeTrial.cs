@@ -26,6 +26,7 @@ public class TimeTrial : GameMode
 	public BricksManager BricksManager;
 
     private float[] ranks;
+    private bool timerActiveBeforePause;
 
     private void Start()
     {
@@ -169,15 +170,18 @@ public class TimeTrial : GameMode
     }
 
 	/// <summary>
-	/// The mode's pause hooks control the timer, so paused time isn't counted.
+	/// The mode's pause hooks control the timer, so paused time isn't counted; resume starts it
+	/// again only if it ran before the pause.
 	/// </summary>
 	protected override void ResumeGame()
 	{
-		StartTimer();
+		if (timerActiveBeforePause)
+			StartTimer();
 	}
 
 	protected override void PauseGame()
 	{
+		timerActiveBeforePause = IsTimerActive;
 		StopTimer();
 	}
 

@@ -21,6 +21,7 @@ public class TimeTrialResult : ResultController
     {
         base.ProcessGameOver();
         var showRank = gameDataSystem.GetCurrentLevelRank();
+        View.SetResultText(localisationSystem.Manager.GetData(GameOverText).GetText());
         View.ShowCurrentRank(showRank);
 
         if (!GameOverAction.isActive())

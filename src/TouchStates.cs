@@ -35,7 +35,7 @@ public class TouchControllerMovementState : TouchControllerBaseState {
 	}
 
 	/// <summary>
-	/// Speed grows with the remaining distance, so the ship slows down on approach.
+	/// The ship moves at the configured speed, slowing only to stop on the column in the last frame.
 	/// </summary>
 	public override void Update() {
 		if (this.Controller.TargetColumn != null) {
@@ -44,7 +44,7 @@ public class TouchControllerMovementState : TouchControllerBaseState {
 			float d = this.Controller.TargetColumn.CachedTransform.position.x - gl.Ship.CachedTransform.position.x;
 
 			if (gl.Config.ShipMovementType == MovementType.ConstantSpeed) {
-				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * d * gl.Config.ShipMovementSpeed;
+				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * Mathf.Clamp(d / Time.deltaTime, -gl.Config.ShipMovementSpeed, gl.Config.ShipMovementSpeed);
 			}
 		}
 	}

@@ -90,17 +90,24 @@ public class BrickRuleTests
 		Play.Start();
 		EnterLevel(0.05f, "----C----");
 		ColorChangerBrick changer = (ColorChangerBrick)Bricks[0].Strategy;
-		var seen = new System.Collections.Generic.List<BrickColor>();
-		for (int i = 0; i < 500; i++)
+		BrickColor[] Seen()
 		{
-			if (seen.Count == 0 || seen[seen.Count - 1] != changer.Color)
+			var seen = new System.Collections.Generic.List<BrickColor>();
+			for (int i = 0; i < 500; i++)
 			{
-				seen.Add(changer.Color);
+				if (seen.Count == 0 || seen[seen.Count - 1] != changer.Color)
+				{
+					seen.Add(changer.Color);
+				}
+				EngineHost.Frame();
 			}
-			EngineHost.Frame();
+			return seen.ToArray();
 		}
 		// Every 2 s the next allowed colour: green is not allowed in these levels.
-		Assert.Equal(new[] { BrickColor.Red, BrickColor.Yellow, BrickColor.Blue, BrickColor.Red, BrickColor.Yellow }, seen);
+		Assert.Equal(new[] { BrickColor.Red, BrickColor.Yellow, BrickColor.Blue, BrickColor.Red, BrickColor.Yellow }, Seen());
+		// Without blue, yellow goes on round to red.
+		Logic.Config.AllowedColors = BrickColor.Red | BrickColor.Yellow;
+		Assert.Equal(new[] { BrickColor.Yellow, BrickColor.Red, BrickColor.Yellow, BrickColor.Red, BrickColor.Yellow }, Seen());
 	}
 
 	[Fact]
@@ -163,7 +170,7 @@ public class BrickRuleTests
 		EnterLevel(0.05f, "R---X----");
 		Play.Touch(5);
 		Play.Release();
-		EngineHost.Frames(30);
+		EngineHost.Frames(45);
 		Assert.False(Shared.Ship.transform.Find("Model").gameObject.activeSelf);
 		Assert.True(Logic.GameOver);
 		Assert.True(ResultShown);

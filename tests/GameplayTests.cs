@@ -97,6 +97,9 @@ public class GameplayTests
 		Play.Start();
 		Play.EnterLevel();
 		Play.Touch(2);
+		// The ship sets off toward column 2 at its constant speed, however far away it is.
+		EngineHost.Frame();
+		Assert.Equal(-Logic.Config.ShipMovementSpeed, Shared.Ship.Ridigbody.velocity.x);
 		// Held for five seconds, the loaded brick stays on the ship and is still shot.
 		Play.Release(360);
 		Assert.Equal(2, ShipColumn);
@@ -130,6 +133,27 @@ public class GameplayTests
 		Assert.Equal(0, data.GetCoinCount());
 	}
 
+	/// <summary>
+	/// A pull over no column does nothing; a level cleared in the frame a brick was queued for
+	/// removal goes on.
+	/// </summary>
+	[Fact]
+	public void Play_PullOverNoColumn_ClearWithAQueuedRemoval()
+	{
+		Play.Start();
+		Play.EnterLevel();
+		Shared.Ship.transform.position = new Vector3(100, Shared.Ship.transform.position.y, 0);
+		EngineHost.Frame();
+		Assert.Null(Logic.ShipColumn);
+		Logic.Pull();
+		Assert.Null(Logic.PulledBrick);
+
+		Find<Brick>().RemoveBrick();
+		Logic.BricksManager.ClearLevel();
+		EngineHost.Frame();
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Brick>());
+	}
+
 	[Fact]
 	public void Job5_TimeTrial()
 	{
@@ -154,13 +178,12 @@ public class GameplayTests
 		Play.EnterLevel();
 		PullAndShoot(2, 5);
 		TimeTrial mode = (TimeTrial)Shared.RunningLevel.GameMode;
-		// Column 8 falls out at the bottom after about 18 s. Each lost brick is reported twice, by the
-		// bottom collider and by the strategy's border rule: 2 x 5 s for each.
+		// Column 8 falls out at the bottom after about 18 s; each of its two bricks costs 5 s once.
 		Until(() => ResultShown);
 		EngineHost.Frames(30);
-		Assert.InRange(mode.Timer, 37f, 40f);
-		Assert.Equal(2, CoinsShown);
-		Assert.Equal(2, Reloaded().GetLevelRank(0));
+		Assert.InRange(mode.Timer, 27f, 30f);
+		Assert.Equal(3, CoinsShown);
+		Assert.Equal(3, Reloaded().GetLevelRank(0));
 	}
 
 	[Fact]
@@ -182,6 +205,16 @@ public class GameplayTests
 		EngineHost.Frames(60);
 		Assert.Equal(timer, mode.Timer);
 		Back();
+		// A clock stopped by a script stays stopped through a pause and resume.
+		EngineHost.Frames(60);
+		mode.StopTimer();
+		timer = mode.Timer;
+		Back();
+		EngineHost.Frames(60);
+		Back();
+		EngineHost.Frames(60);
+		Assert.Equal(timer, mode.Timer);
+		mode.StartTimer();
 		Until(() => ResultShown);
 		Assert.InRange(mode.Timer, 10f, 10.1f);
 		Assert.Equal(new[] { false, false, false }, mode.unlockedRanks);
@@ -238,8 +271,10 @@ public class GameplayTests
 			EngineHost.Frames(30);
 			Assert.Equal(20, Logic.ScoreManager.ScorePool);
 
+			// The ship follows the marker at its constant speed, however far behind it is.
 			GamePadDevice.SetAxis(0, (int)GamePadAxisId.HorizontalLeft, 1f);
-			EngineHost.Frames(30);
+			float fastest = Enumerable.Range(0, 30).Max(i => { EngineHost.Frame(); return Shared.Ship.Ridigbody.velocity.x; });
+			Assert.Equal(Logic.Config.ShipMovementSpeed, fastest);
 			GamePadDevice.SetAxis(0, (int)GamePadAxisId.HorizontalLeft, 0f);
 			EngineHost.Frames(40);
 			Assert.Equal(6, ShipColumn);

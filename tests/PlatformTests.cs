@@ -26,7 +26,7 @@ public class PlatformTests
 		return config;
 	}
 
-	void Start(PlatformConfig config)
+	void Start(PlatformConfig config, bool resolvedAction = true)
 	{
 		Scl.Scene(() =>
 		{
@@ -38,7 +38,7 @@ public class PlatformTests
 			{
 				h.Error = PlatformErrorType.MissingGamepad;
 				h.OnErrorDetected = Scl.Act("Show gamepad error", Scl.Mark("error"));
-				h.OnErrorResolved = Scl.Act("Hide gamepad error", Scl.Mark("resolved"));
+				h.OnErrorResolved = resolvedAction ? Scl.Act("Hide gamepad error", Scl.Mark("resolved")) : null;
 			});
 			Scl.Act("Start", Scl.Do<SetPlatformConfig>(c => c.Configuration = config), Scl.Do<RegisterPlatformErrorHandler>(c => c.ErrorHandler = handler),
 				Scl.Do<SetNoPlatformErrorCallback>(c => c.NoPlatformErrorCallback = Scl.Act("Go on", Scl.Mark("no errors"))),
@@ -58,9 +58,30 @@ public class PlatformTests
 		GamePadDevice.Connect(0);
 		try
 		{
-			EngineHost.Frame();
+			// Resolved once while the pad stays connected.
+			EngineHost.Frames(5);
 			Assert.Equal(1, Runs("error"));
-			Assert.True(Runs("resolved") > 0 && Runs("no errors") > 0);
+			Assert.Equal(1, Runs("resolved"));
+			Assert.True(Runs("no errors") > 0);
+		}
+		finally
+		{
+			GamePadDevice.Disconnect(0);
+		}
+		// Unplugged again, the error is found again.
+		EngineHost.Frames(5);
+		Assert.Equal(2, Runs("error"));
+	}
+
+	[Fact]
+	public void HandlerWithoutAResolvedAction()
+	{
+		Start(Config(false), resolvedAction: false);
+		GamePadDevice.Connect(0);
+		try
+		{
+			EngineHost.Frames(5);
+			Assert.Equal(1, Runs("error"));
 		}
 		finally
 		{

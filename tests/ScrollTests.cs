@@ -26,6 +26,7 @@ public class ScrollTests
 			near.Factor = new Vector2(0.5f, 0);
 			far = new GameObject("Far").AddComponent<ScrollParallaxElement>();
 			far.Factor = new Vector2(2, 1);
+			far.transform.localPosition = new Vector3(10, 30, 0);
 			parallax.Elements = new[] { near, far };
 
 			ScrollTarget target = new GameObject("Target").AddComponent<ScrollTarget>();
@@ -47,6 +48,7 @@ public class ScrollTests
 
 		Assert.Equal(new Vector2(-40, 0), scroll.content.anchoredPosition);
 		Assert.Equal(new Vector3(-20, 0, 0), near.transform.localPosition);
-		Assert.Equal(new Vector3(-80, 0, 0), far.transform.localPosition);
+		// Each element moves from where its layout placed it.
+		Assert.Equal(new Vector3(-70, 30, 0), far.transform.localPosition);
 	}
 }

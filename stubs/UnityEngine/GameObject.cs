@@ -126,12 +126,20 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class Component : Object
     {
         internal GameObject go;
 
         public GameObject gameObject => this.go;
-        public Transform transform => this.go.transform;
+        /// <summary>
+        /// As in the engine, a destroyed component has no transform to reach.
+        /// </summary>
+        public Transform transform => this.destroyed ? throw new MissingReferenceException(this.GetType().Name + " has been destroyed.") : this.go.transform;
 
         public T GetComponent<T>() => this.go.GetComponent<T>();
         public T[] GetComponents<T>() => this.go.GetComponents<T>();

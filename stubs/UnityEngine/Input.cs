@@ -29,6 +29,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => buttonsNow[button] && !buttonsBefore[button];
         public static bool GetMouseButtonUp(int button) => !buttonsNow[button] && buttonsBefore[button];
         public static bool anyKey => keysNow.Count > 0 || buttonsNow.Contains(true);
+        public static bool anyKeyDown => !keysNow.IsSubsetOf(keysBefore) || Enumerable.Range(0, 3).Any(GetMouseButtonDown);
 
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
         public static void SetMouseButton(int button, bool down) => buttons[button] = down;
