@@ -72,12 +72,12 @@ namespace ZalveTec.LipSync
             // Ramp length in seconds. For a sound at 0.5, the ramp starts at 0.4.
             float transitionTiming = 0.1f;
 
-            for (int phoonemeIndex = 0; phoonemeIndex < phonemes.Length; phoonemeIndex++)
+            for (int phonemeIndex = 0; phonemeIndex < phonemes.Length; phonemeIndex++)
             {
                 // An empty lastPhoneme means this is the first row; a leading "rest" adds no keys.
                 if (lastPhoneme == string.Empty)
                 {
-                    if (phonemes[phoonemeIndex] == "rest")
+                    if (phonemes[phonemeIndex] == "rest")
                     {
                         // Do nothing - it's rest to silence, and we're already silent
 
@@ -86,31 +86,31 @@ namespace ZalveTec.LipSync
                     {
                         // A sound at time 0 gets a key at 0 here, and the branch below adds
                         // another at 0 as well.
-                        if (timings[phoonemeIndex] == 0f)
+                        if (timings[phonemeIndex] == 0f)
                         {
-                            AddKeyframe(curves, 0.00f, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]));
+                            AddKeyframe(curves, 0.00f, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]));
                         }
 
                         // Silence to sound change - need two keyframes to indicate transition to new sound
-                        if (timings[phoonemeIndex] - transitionTiming <= 0f)
+                        if (timings[phonemeIndex] - transitionTiming <= 0f)
                         {
-                            AddKeyframe(curves, 0.00f, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]));
+                            AddKeyframe(curves, 0.00f, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]));
                         }
                         else
                         {
-                            AddKeyframe(curves, timings[phoonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]));
+                            AddKeyframe(curves, timings[phonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]));
                         }
                     }
                 }
-                else if (phonemes[phoonemeIndex] == "rest")
+                else if (phonemes[phonemeIndex] == "rest")
                 {
                     // Sound to silence change - need two keyframes to indicate transition to silence
-                    if (timings[phoonemeIndex] - transitionTiming > timings[phoonemeIndex - 1])
+                    if (timings[phonemeIndex] - transitionTiming > timings[phonemeIndex - 1])
                     {
-                        AddKeyframe(curves, timings[phoonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex-1]));
+                        AddKeyframe(curves, timings[phonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex-1]));
                     }
                     // The outgoing sound ends at strength 0 exactly when the rest starts.
-                    AddKeyframe(curves, timings[phoonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex - 1]), 0f);
+                    AddKeyframe(curves, timings[phonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex - 1]), 0f);
 
                 }
                 else
@@ -121,28 +121,28 @@ namespace ZalveTec.LipSync
                     {
                         // Sound change to sound change - need two keyframes to indicate transition to silence and then 
                         // two more to go to new value
-                        if (timings[phoonemeIndex] - transitionTiming > timings[phoonemeIndex - 1])
+                        if (timings[phonemeIndex] - transitionTiming > timings[phonemeIndex - 1])
                         {
-                            AddKeyframe(curves, timings[phoonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex - 1]));
+                            AddKeyframe(curves, timings[phonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex - 1]));
                         }
-                        AddKeyframe(curves, timings[phoonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex - 1]), 0f);
+                        AddKeyframe(curves, timings[phonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex - 1]), 0f);
 
                     }
                     // The new sound starts its rise from 0 no earlier than the previous row's
                     // time.
-                    if (timings[phoonemeIndex] - transitionTiming > timings[phoonemeIndex - 1])
+                    if (timings[phonemeIndex] - transitionTiming > timings[phonemeIndex - 1])
                     {
-                        AddKeyframe(curves, timings[phoonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]), 0f);
+                        AddKeyframe(curves, timings[phonemeIndex] - transitionTiming, LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]), 0f);
                     }
                     else
                     {
-                        AddKeyframe(curves, timings[phoonemeIndex - 1], LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]), 0f);
+                        AddKeyframe(curves, timings[phonemeIndex - 1], LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]), 0f);
                     }
                     // The new sound reaches full AnimationStrength at its own timestamp.
-                    AddKeyframe(curves, timings[phoonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phoonemeIndex]));
+                    AddKeyframe(curves, timings[phonemeIndex], LipSyncModel.GetAdjustedBlend(phonemes[phonemeIndex]));
                 }
 
-                lastPhoneme = phonemes[phoonemeIndex];
+                lastPhoneme = phonemes[phonemeIndex];
             }
 
 
@@ -195,9 +195,9 @@ namespace ZalveTec.LipSync
         /// The first line is skipped as a header. Only rows whose first field is "P" are kept, and
         /// their second field is the phoneme.
         /// </summary>
-        private static string[] ExtractPhonemes(TextAsset freshData)
+        private static string[] ExtractPhonemes(TextAsset lipsyncData)
         {
-            string[] lines = freshData.text.Split('\n');
+            string[] lines = lipsyncData.text.Split('\n');
 
             System.Collections.Generic.List<string> phonemeLines = new System.Collections.Generic.List<string>();
 
@@ -224,9 +224,9 @@ namespace ZalveTec.LipSync
         /// <summary>
         /// Uses the same row filter as ExtractPhonemes, so index x in both arrays is the same row.
         /// </summary>
-        private static float[] ExtractTimings(TextAsset freshData)
+        private static float[] ExtractTimings(TextAsset lipsyncData)
         {
-            string[] lines = freshData.text.Split('\n');
+            string[] lines = lipsyncData.text.Split('\n');
 
             System.Collections.Generic.List<string> phonemeLines = new System.Collections.Generic.List<string>();
 

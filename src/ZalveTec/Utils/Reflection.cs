@@ -16,8 +16,8 @@ namespace ZalveTec.Utils {
 			};
 	
 			foreach (Type type in Assembly.GetAssembly( interfacetype ).GetTypes() ) {
-				Type[] fintTypes = type.FindInterfaces( findInterfaces, interfacename );
-				if ( fintTypes.Length > 0 ) {
+				Type[] foundInterfaces = type.FindInterfaces( findInterfaces, interfacename );
+				if ( foundInterfaces.Length > 0 ) {
 					list.Add( type );
 				}
 			}

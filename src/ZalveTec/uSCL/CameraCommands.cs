@@ -15,7 +15,7 @@ namespace ZalveTec.uSCL
 		/// Counts down from Duration to zero; Duration keeps the authored value so the
 		/// interpolation ratio can be worked out.
 		/// </summary>
-		float _duration;
+		float timeLeft;
         CameraSystem cameraSystem;
 		
 
@@ -29,12 +29,12 @@ namespace ZalveTec.uSCL
 		{
             // If Duration is zero or negative, IsDone is true at once, UpdateCommand never
             // interpolates, and Exit sets the final brightness.
-            _duration = Duration;
+            timeLeft = Duration;
 		}
 
 		public override bool IsDone()
 		{
-			return (_duration <= 0);
+			return (timeLeft <= 0);
 		}
 
         public override void UpdateCommand()
@@ -43,37 +43,37 @@ namespace ZalveTec.uSCL
             // faded.
             if (Cam != null)
             {
-                if (_duration > 0)
+                if (timeLeft > 0)
                 {
                     if (FadeType == InOut.In)
                     {
                         // The ratio runs from 1 down to 0, so a fade in goes from brightness 0 to
                         // 1. With Duration 2 and 0.5 s left, Lerp(1,0,0.25) gives 0.75.
-                        Cam.SetBrightness(Mathf.Lerp(1.0f, 0.0f, _duration / Duration));
+                        Cam.SetBrightness(Mathf.Lerp(1.0f, 0.0f, timeLeft / Duration));
                     }
                     else
                     {
-                        Cam.SetBrightness(Mathf.Lerp(0.0f, 1.0f, _duration / Duration));
+                        Cam.SetBrightness(Mathf.Lerp(0.0f, 1.0f, timeLeft / Duration));
                     }
                 }
             }
             else
             {
-                if (_duration > 0)
+                if (timeLeft > 0)
                 {
                     if (FadeType == InOut.In)
                     {
-                        cameraSystem.SetBrightness(Mathf.Lerp(1.0f, 0.0f, _duration / Duration));
+                        cameraSystem.SetBrightness(Mathf.Lerp(1.0f, 0.0f, timeLeft / Duration));
                     }
                     else
                     {
-                        cameraSystem.SetBrightness(Mathf.Lerp(0.0f, 1.0f, _duration / Duration));
+                        cameraSystem.SetBrightness(Mathf.Lerp(0.0f, 1.0f, timeLeft / Duration));
                     }
                 }
             }
             // The timer is decremented after the brightness is set, so the last frame may stop
             // short of the end value; Exit covers that gap.
-            _duration -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
         }
 
 		public override void Exit()
@@ -113,7 +113,7 @@ namespace ZalveTec.uSCL
        public CBCamera Cam;
        public InOut FadeType;
        public float Duration;
-       float _duration;
+       float timeLeft;
        CameraSystem cameraSystem;
 
 
@@ -126,47 +126,47 @@ namespace ZalveTec.uSCL
 
        public override void Enter()
        {
-           _duration = Duration;
+           timeLeft = Duration;
        }
 
        public override bool IsDone()
        {
-           return (_duration <= 0);
+           return (timeLeft <= 0);
        }
 
        public override void UpdateCommand()
        {
            if (Cam != null)
            {
-               if (_duration > 0)
+               if (timeLeft > 0)
                {
                    if (FadeType == InOut.In)
                    {
                        // Same countdown as FadeCamera, but exposure runs between 0 and 0.5. Fade
                        // in goes from 0 up to 0.5.
-                       Cam.SetSkyboxExposure(Mathf.Lerp(0.5f, 0.0f, _duration / Duration));
+                       Cam.SetSkyboxExposure(Mathf.Lerp(0.5f, 0.0f, timeLeft / Duration));
                    }
                    else
                    {
-                       Cam.SetSkyboxExposure(Mathf.Lerp(0.0f, 0.5f, _duration / Duration));
+                       Cam.SetSkyboxExposure(Mathf.Lerp(0.0f, 0.5f, timeLeft / Duration));
                    }
                }
            }
            else
            {
-               if (_duration > 0)
+               if (timeLeft > 0)
                {
                    if (FadeType == InOut.In)
                    {
-                       cameraSystem.SetSkyboxExposure(Mathf.Lerp(0.5f, 0.0f, _duration / Duration));
+                       cameraSystem.SetSkyboxExposure(Mathf.Lerp(0.5f, 0.0f, timeLeft / Duration));
                    }
                    else
                    {
-                       cameraSystem.SetSkyboxExposure(Mathf.Lerp(0.0f, 0.5f, _duration / Duration));
+                       cameraSystem.SetSkyboxExposure(Mathf.Lerp(0.0f, 0.5f, timeLeft / Duration));
                    }
                }
            }
-           _duration -= Time.deltaTime;
+           timeLeft -= Time.deltaTime;
        }
 
        /// <summary>

@@ -140,17 +140,17 @@ namespace ZalveTec.uSCL
 
         public override string StringDescription()
         {
-            string msg = "''";
-            string msg2 = "''";
+            string originalName = "''";
+            string copyName = "''";
             if (Original != null)
             {
-                msg = Original.name;
+                originalName = Original.name;
             }
             if (Copy != null)
             {
-                msg2 = Copy.name;
+                copyName = Copy.name;
             }
-            return "Copy " + msg + " to " + msg2;
+            return "Copy " + originalName + " to " + copyName;
         }
     }
 

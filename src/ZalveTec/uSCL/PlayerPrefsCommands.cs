@@ -64,17 +64,17 @@ namespace ZalveTec.uSCL
                 elseTo = Else.gameObject.name;
             }
 
-            string e = "--";
+            string entryName = "--";
             if (Entry != null)
             {
-                e = Entry.name;
+                entryName = Entry.name;
             }
 
-            string vs = "--";
+            string compareToText = "--";
             if(compareTo != null) {
-                vs = compareTo.ToString();
+                compareToText = compareTo.ToString();
             }
-            return "If " + e + " " + EnumUtilities.GetDisplayAs<ComparisonOperators>(op) + " '" + vs + "' then " + thenTo + " else " + elseTo;
+            return "If " + entryName + " " + EnumUtilities.GetDisplayAs<ComparisonOperators>(op) + " '" + compareToText + "' then " + thenTo + " else " + elseTo;
         }
     }
 
