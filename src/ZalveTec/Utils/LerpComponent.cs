@@ -32,7 +32,7 @@ namespace ZalveTec.Utils {
 			this.EasingType = EasingType;
 			
 			initialPosition =  gameObject.transform.position;
-			targetPosition = this.Target.transform.position + this.Distance * (gameObject.transform.position - this.Target.transform.position).normalized;
+			targetPosition = this.Target.position + this.Distance * (gameObject.transform.position - this.Target.position).normalized;
 			
 			
 			startTime = Time.realtimeSinceStartup;

@@ -14,10 +14,6 @@ namespace ZalveTec.Utils {
 		public Animator Animator;
 		public string AnimationId;
 		
-		/// <summary>
-		/// Play uses Layer while IsPlaying always checks layer 0, so both agree only while Layer
-		/// stays 0.
-		/// </summary>
 		int	Layer = 0;
 	
 		/// <summary>
@@ -31,7 +27,7 @@ namespace ZalveTec.Utils {
 		}
 	
 		public bool IsPlaying() {
-			return Animator.IsCurrentState( AnimationId, 0 );
+			return Animator.IsCurrentState( AnimationId, Layer );
 		}
 		
 		public float GetPlaybackTime() {

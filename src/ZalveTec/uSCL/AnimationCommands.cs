@@ -34,8 +34,7 @@ namespace ZalveTec.uSCL {
 			if (Animation.Animator != null)
 				animatorname = Animation.Animator.name;
 
-			string result = "Wait until animation \"" + Animation.AnimationId+ "\" of " + animatorname + " has finished";
-			return result;
+			return "Wait until animation \"" + Animation.AnimationId+ "\" of " + animatorname + " has finished";
 		}
 		
 	}

@@ -29,7 +29,7 @@ namespace ZalveTec.uSCL
 			// Aims for the point Distance units from Target, on the line toward GO's starting
 			// side. With GO at (10,0,0), Target at origin and Distance 2, that is (2,0,0). If GO
 			// sits exactly on Target, the direction is zero and the goal is Target itself.
-			this.targetPosition = this.Target.transform.position + (this.Distance * ((this.GO.transform.position - this.Target.transform.position).normalized));
+			this.targetPosition = this.Target.position + (this.Distance * ((this.GO.transform.position - this.Target.position).normalized));
 			// Uses real time, so the move ignores Time.timeScale and keeps running while the game
 			// is paused.
 			this.startTime = Time.realtimeSinceStartup;
@@ -76,17 +76,14 @@ namespace ZalveTec.uSCL
 		
 		public override void Enter()
 		{
-			bool init = true;
 			if(GO != null)
 			{
-				// False always deactivates and true always activates, because init is constant
-				// true. Both go through SystemManager, not SetActive directly.
-				bool stateToSet = ActiveState;
-				if(!stateToSet)
+				// Both go through SystemManager, not SetActive directly.
+				if(!ActiveState)
 				{
 					SystemManager.DeactivateGameObject(GO);
 				}
-				else if(stateToSet == init)
+				else
 				{
 					SystemManager.ActivateGameObject(GO);
 				}
@@ -95,10 +92,10 @@ namespace ZalveTec.uSCL
 		
 		public override string StringDescription ()
 		{
-			string name = string.Empty;
+			string goName = string.Empty;
 			if(this.GO != null)
 			{
-							name = this.GO.name;
+							goName = this.GO.name;
 			}
 			string statusNote = string.Empty;
 			if(ActiveState)
@@ -110,7 +107,7 @@ namespace ZalveTec.uSCL
 			{
 							statusNote = "Deactivate GameObject \"";
 			}
-			statusNote += name + "\"";
+			statusNote += goName + "\"";
 			return statusNote;
 		}
 		
@@ -177,9 +174,9 @@ namespace ZalveTec.uSCL
 			{
 				// Target is not null-checked. Local scale is copied as a value, so a difference in
 				// parent scale changes the resulting world size.
-				GO.transform.position = Target.transform.position;
-				GO.transform.rotation = Target.transform.rotation;
-				GO.transform.localScale = Target.transform.localScale;
+				GO.transform.position = Target.position;
+				GO.transform.rotation = Target.rotation;
+				GO.transform.localScale = Target.localScale;
 			}
 		}
 		

@@ -14,12 +14,12 @@ namespace ZalveTec.uSCL
         PlayerPrefsSystem               playerPrefsSystem;
         bool							proceed;
 
-        new public void RegisterSystem( ProductSystem System )
+        public void RegisterSystem( ProductSystem System )
         {
             productSystem = System;
         }
 
-        new public void RegisterSystem( PlayerPrefsSystem System )
+        public void RegisterSystem( PlayerPrefsSystem System )
         {
             playerPrefsSystem = System;
         }
@@ -59,12 +59,12 @@ namespace ZalveTec.uSCL
         PlayerPrefsSystem               playerPrefsSystem;
         bool							proceed;
 
-        new public void RegisterSystem( ProductSystem System )
+        public void RegisterSystem( ProductSystem System )
         {
             productSystem = System;
         }
 
-        new public void RegisterSystem( PlayerPrefsSystem System )
+        public void RegisterSystem( PlayerPrefsSystem System )
         {
             playerPrefsSystem = System;
         }
