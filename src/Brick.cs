@@ -70,11 +70,11 @@ public class Brick : MonoBehaviour, CBComponent<AudioSystem>
         {
             Vector2 newVelocity = this.DefaultVelocity.Clone();
 
-            float magnitude = 0;
+            float scale = 0;
             if (newVelocity.y != 0)
-                magnitude = Mathf.Abs(fallspeed / newVelocity.y);
+                scale = Mathf.Abs(fallspeed / newVelocity.y);
 
-            newVelocity.x = newVelocity.x * magnitude;
+            newVelocity.x = newVelocity.x * scale;
             newVelocity.y = -1f * fallspeed; 
 
             this.Rigidbody.velocity = newVelocity;

@@ -15,7 +15,7 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
     public GameLogic Logic;
 
     private List<Brick> ActiveBricks;
-    private List<Brick> RemoveBricks;
+    private List<Brick> BricksToRemove;
     private PauseSystem PauseSystem;
 
     public delegate void OnEmptiedLevel();
@@ -24,7 +24,7 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
     void Awake()
     {
         this.ActiveBricks = new List<Brick>();
-        this.RemoveBricks = new List<Brick>();
+        this.BricksToRemove = new List<Brick>();
     }
 
     public void RegisterSystem(PauseSystem System)
@@ -54,7 +54,7 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
         toDestroy.ForEach(delegate(GameObject child) { DestroyImmediate(child); });
 
         this.ActiveBricks.Clear();
-        this.RemoveBricks.Clear();
+        this.BricksToRemove.Clear();
     }
 
 	public void ActivateSlowMotion(float fallspeed)
@@ -80,10 +80,10 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
 
     public void RemoveBrick(Brick brick)
     {
-        if (!this.RemoveBricks.Contains(brick))
+        if (!this.BricksToRemove.Contains(brick))
         {
             this.Logic.ThrowGameEvent(GameEvent.BrickDestroyed);
-            this.RemoveBricks.Add(brick);
+            this.BricksToRemove.Add(brick);
         }
     }
 
@@ -95,9 +95,9 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
 
     void LateUpdate()
     {
-        bool updateActiveBricks = this.RemoveBricks.Count > 0;
+        bool updateActiveBricks = this.BricksToRemove.Count > 0;
 
-        foreach (Brick b in RemoveBricks)
+        foreach (Brick b in BricksToRemove)
         {            
             this.ActiveBricks.Remove(b);
             b.transform.position = this.BrickGraveyard.position;
@@ -106,7 +106,7 @@ public class BricksManager : MonoBehaviour, CBComponent<PauseSystem>
 
         if (updateActiveBricks)
         {
-            RemoveBricks.Clear();
+            BricksToRemove.Clear();
             if (ActiveBricks.Count <= 0 && this.LevelEmptyEvent != null)
             {
                 this.LevelEmptyEvent();

@@ -55,9 +55,9 @@ public class GameDataSystem : CBSystem
     {
         PlayerPrefsPool pool = this.PlayerPrefsSystem.GetPool(this.LockUnlockedPoolRef.name);
 
-        string levelName = pool.GetEntryName(i);
+        string lockName = pool.GetEntryName(i);
 
-        return this.PlayerPrefsSystem.GetBool(levelName);
+        return this.PlayerPrefsSystem.GetBool(lockName);
     }
 
     /// <summary>
@@ -76,9 +76,9 @@ public class GameDataSystem : CBSystem
             if (!levelIsUnlocked)
             {
                 // Example: level 3 unlocks when level 2 has rank 1 or higher.
-                int levelBefore = this.GetLevelRank(i - 1);
+                int previousLevelRank = this.GetLevelRank(i - 1);
 
-                if (levelBefore >= 1)
+                if (previousLevelRank >= 1)
                 {
                     this.SetLevelUnlocked(i);
                 }
@@ -202,9 +202,9 @@ public class GameDataSystem : CBSystem
     {
         PlayerPrefsPool pool = this.PlayerPrefsSystem.GetPool(this.LockUnlockedPoolRef.name);
 
-        string levelName = pool.GetEntryName(i);
+        string lockName = pool.GetEntryName(i);
 
-        this.PlayerPrefsSystem.SetBool(levelName, true);
+        this.PlayerPrefsSystem.SetBool(lockName, true);
         // Unlike level unlocks, lock unlocks are saved immediately before listeners run.
         this.PlayerPrefsSystem.SavePlayerPrefs();
 

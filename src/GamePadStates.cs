@@ -44,12 +44,12 @@ public class GamePadControllerMovementState : GamePadControllerBaseState {
 	/// </summary>
 	public override void Update() {
 		if (this.Controller.TargetColumn != null) {
-			GameLogic gl = this.Controller.Logic;
+			GameLogic logic = this.Controller.Logic;
 
-			float d = this.Controller.TargetColumn.CachedTransform.position.x - gl.Ship.CachedTransform.position.x;
+			float distance = this.Controller.TargetColumn.CachedTransform.position.x - logic.Ship.CachedTransform.position.x;
 
-			if (gl.Config.ShipMovementType == MovementType.ConstantSpeed) {
-				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * UnityEngine.Mathf.Clamp(d / UnityEngine.Time.deltaTime, -gl.Config.ShipMovementSpeed, gl.Config.ShipMovementSpeed);
+			if (logic.Config.ShipMovementType == MovementType.ConstantSpeed) {
+				logic.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * UnityEngine.Mathf.Clamp(distance / UnityEngine.Time.deltaTime, -logic.Config.ShipMovementSpeed, logic.Config.ShipMovementSpeed);
 			}
 		}
 	}

@@ -54,15 +54,14 @@ public class GenerateLevelFromData : ALevelGenerator, CBComponent<PlatformSystem
 		// The stored rows are reversed so the last stored row gets index 0 and sits lowest.
 		levelData.Reverse();
 
-		MapLayout layout = this.LevelShared.Layout;
 		// FallSpeed is stored as a positive value; it is negated here so bricks move down the y
 		// axis.
 		Vector2 fallingSpeed = new Vector2(0, this.Data.FallSpeed * -1);
 
 		// Each row's Types array is indexed straight into PrimaryColumns, so a row must not be
 		// longer than the number of primary columns.
-		for (int c = 0; c < levelData.Count; c++) {
-			LevelData.LevelRow cRow = levelData[c];
+		for (int rowIndex = 0; rowIndex < levelData.Count; rowIndex++) {
+			LevelData.LevelRow cRow = levelData[rowIndex];
 
 			for (int col = 0; col < cRow.Types.Length; col++) {
 				BrickEditorType type = cRow.Types[col];
@@ -87,7 +86,7 @@ public class GenerateLevelFromData : ALevelGenerator, CBComponent<PlatformSystem
 						float x = this.LevelShared.Layout.PrimaryColumns[col].CachedTransform.position.x;
 						// For example, with StartRow 2 and RowHeight 1.5, row index 0 is placed at
 						// y = 3.
-						float y = (c + this.Data.StartRow) * this.Data.RowHeight;
+						float y = (rowIndex + this.Data.StartRow) * this.Data.RowHeight;
 
 						cBrick.transform.parent = this.BricksManager.BricksWrapper.transform;
 						cBrick.transform.SetPosition(x, y, 0f);
@@ -107,10 +106,10 @@ public class GenerateLevelFromData : ALevelGenerator, CBComponent<PlatformSystem
 		if (this.platformSystem.Configuration != null && this.platformSystem.Configuration.IsVRPlatform) {
 			// This sits two units above the top row slot; with 10 rows, StartRow 2 and RowHeight
 			// 1.5 it comes to 20.
-			float firstRow = (levelData.Count + this.Data.StartRow) * this.Data.RowHeight;
-			firstRow += 2;
+			float topColliderY = (levelData.Count + this.Data.StartRow) * this.Data.RowHeight;
+			topColliderY += 2;
 
-			this.LevelShared.Layout.TopCollider.transform.SetPositionY(firstRow);
+			this.LevelShared.Layout.TopCollider.transform.SetPositionY(topColliderY);
 		}
 	}
 }

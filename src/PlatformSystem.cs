@@ -22,7 +22,7 @@ public class PlatformSystem : CBSystem
 	public SCLBaseAction
 		OnNoPlatformErrors;
 
-	private PlatformErrorHandler MissingGampadHandler = null;
+	private PlatformErrorHandler missingGamepadHandler = null;
 
 	#endregion
 
@@ -97,9 +97,9 @@ public class PlatformSystem : CBSystem
 				if (Errors [PlatformErrorType.MissingGamepad] == PlatformErrorState.Fixed) {
 
 					Errors [PlatformErrorType.MissingGamepad] = PlatformErrorState.New;
-					if (MissingGampadHandler != null)
+					if (missingGamepadHandler != null)
 					{
-						MissingGampadHandler.ErrorDetected ();
+						missingGamepadHandler.ErrorDetected ();
 					}
 				}
 			} else {
@@ -107,9 +107,9 @@ public class PlatformSystem : CBSystem
 				// pass turns it into Ongoing first.
 				if (Errors [PlatformErrorType.MissingGamepad] == PlatformErrorState.Ongoing) {
 					Errors [PlatformErrorType.MissingGamepad] = PlatformErrorState.Fixed;
-					if (MissingGampadHandler != null)
+					if (missingGamepadHandler != null)
 					{
-						MissingGampadHandler.ErrorResolved ();
+						missingGamepadHandler.ErrorResolved ();
 					}
 				}
 			}
@@ -147,7 +147,7 @@ public class PlatformSystem : CBSystem
 		// a later registration replaces the earlier one.
 		switch (Handler.Error) {
 		case PlatformErrorType.MissingGamepad:
-			MissingGampadHandler = Handler;
+			missingGamepadHandler = Handler;
 			break;
 		default:
 			break;

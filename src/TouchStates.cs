@@ -39,12 +39,12 @@ public class TouchControllerMovementState : TouchControllerBaseState {
 	/// </summary>
 	public override void Update() {
 		if (this.Controller.TargetColumn != null) {
-			GameLogic gl = this.Controller.Logic;
+			GameLogic logic = this.Controller.Logic;
 
-			float d = this.Controller.TargetColumn.CachedTransform.position.x - gl.Ship.CachedTransform.position.x;
+			float distance = this.Controller.TargetColumn.CachedTransform.position.x - logic.Ship.CachedTransform.position.x;
 
-			if (gl.Config.ShipMovementType == MovementType.ConstantSpeed) {
-				gl.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * Mathf.Clamp(d / Time.deltaTime, -gl.Config.ShipMovementSpeed, gl.Config.ShipMovementSpeed);
+			if (logic.Config.ShipMovementType == MovementType.ConstantSpeed) {
+				logic.Ship.Ridigbody.velocity = UnityEngine.Vector2.right * Mathf.Clamp(distance / Time.deltaTime, -logic.Config.ShipMovementSpeed, logic.Config.ShipMovementSpeed);
 			}
 		}
 	}
