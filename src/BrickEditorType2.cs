@@ -4,7 +4,8 @@ using System;
 public enum BrickEditorType2
 {
 	/// <summary>
-	/// Same bits as BrickEditorType without Invisible, so shared members match when cast.
+	/// Same bits as BrickEditorType without Invisible and Multiball, so shared members match when
+	/// cast.
 	/// </summary>
 	None = 1,
 	Rainbow = 2,

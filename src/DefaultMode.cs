@@ -153,8 +153,7 @@ public class DefaultMode : GameMode
 
 			if (ranks[2] > 0)
 			{
-				var target = (float)(ScoreManager.Score) / ranks[2];
-				ScoreUI.ScoreBarView.BarFillTarget = target;
+				ScoreUI.ScoreBarView.BarFillTarget = (float)(ScoreManager.Score) / ranks[2];
 			}
 			else
 			{
@@ -168,14 +167,14 @@ public class DefaultMode : GameMode
 	    // every threshold is 0, so all stars fire at the first check.
 	    for (var rankIndex = 0; rankIndex < 3; ++rankIndex)
 	    {
-	        var rank = 0f;
+	        var rankThreshold = 0f;
             if (ranks[2] > 0)
             {
-                rank = (float)(ranks[rankIndex]) / ranks[2];
+                rankThreshold = (float)(ranks[rankIndex]) / ranks[2];
             }
             // The preview bar is used so stars appear as soon as the score is earned, before the
             // animated bar catches up.
-            if (ScoreUI.ScoreBarView.PreviewBarFill >= rank && unlockedRanks[rankIndex] == false)
+            if (ScoreUI.ScoreBarView.PreviewBarFill >= rankThreshold && unlockedRanks[rankIndex] == false)
             {
                 unlockedRanks[rankIndex] = true;
                 var animationReference = ScoreUI.ScoreBarView.StarMarkerAnimations.RankReached[rankIndex];
@@ -210,8 +209,7 @@ public class DefaultMode : GameMode
 		var result = ScoreManager.OverallScore;
 		if (ranks[2] > 0)
 		{
-			var target = (float)(result) / ranks[2];
-			ScoreUI.ScoreBarView.BarFillTarget = target;
+			ScoreUI.ScoreBarView.BarFillTarget = (float)(result) / ranks[2];
 		}
 
 		var rank = 0;

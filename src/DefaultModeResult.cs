@@ -35,13 +35,11 @@ public class DefaultModeResult : ResultController
     {
         base.ProcessLevelSolved();
 
-        var levelId = gameDataSystem.CurrentLevelId;
         var levelRank = gameDataSystem.GetCurrentLevelRank();
         var levelHighscore = (int)gameDataSystem.GetCurrentLevelHighscore();
 
 
-        string getTextToSet = localisationSystem.Manager.GetData(LevelSolvedText).GetText();
-        View.SetResultText(getTextToSet);
+        View.SetResultText(localisationSystem.Manager.GetData(LevelSolvedText).GetText());
         View.ShowCurrentHighscore(levelHighscore.ToString());
         View.ShowCurrentRank(levelRank);
 
@@ -120,9 +118,8 @@ public class DefaultModeResult : ResultController
 	[ExposeMethod]
 	public override IEnumerator ShowButtons()
 	{
-		const bool hasNextLevel = true;
 		// Buttons show only once the level has a stored rank above 0 and a next level exists.
-		View.ShowButtons(gameDataSystem.GetCurrentLevelRank() > 0 && Model.HasNextLevel == hasNextLevel);
+		View.ShowButtons(gameDataSystem.GetCurrentLevelRank() > 0 && Model.HasNextLevel);
 		
 		yield return true;
 	}

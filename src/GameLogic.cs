@@ -263,9 +263,8 @@ public class GameLogic : MonoBehaviour,
         if(PulledBrick != null)
         {
             //calculate movement of pulled brick (to ship)
-            var distance = this.Ship.CachedTransform.position - PulledBrick.transform.position;
             // At constant speed the brick slows only to stop at the ship in the last frame.
-            Vector2 direction = distance;
+            Vector2 direction = this.Ship.CachedTransform.position - PulledBrick.transform.position;
 
             if (Config.PulledBrickMovement == MovementType.ConstantSpeed)
             {
@@ -274,7 +273,7 @@ public class GameLogic : MonoBehaviour,
 
             // Arrival is tested in the same frame the velocity is set, so a brick inside the
             // threshold is handled at once.
-            if(Mathf.Abs(direction.magnitude).SmallerEqual(Config.DistanceThreshold))
+            if(direction.magnitude.SmallerEqual(Config.DistanceThreshold))
             {
                 //brick got loaded
                 if(PulledBrick.Strategy.Type == BrickType.Explosion)

@@ -58,8 +58,8 @@ public class LevelShared : MonoBehaviour, CBComponent<AudioSystem>, CBComponent<
 
     private void Awake()
     {
-        // -1 is Unity's SleepTimeout.NeverSleep, so the screen stays on during play.
-        Screen.sleepTimeout = -1;
+        // The screen stays on during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Logic gets its back reference before GatherComponents runs.
         Logic.LevelShared = this;
         Logic.GatherComponents();

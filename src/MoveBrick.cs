@@ -54,8 +54,7 @@ public class MoveBrick : ABrickStrategy
     /// </summary>
     public override void OnHitBorder(GameObject other)
     {
-        SideCollider sc = other.GetComponent<SideCollider>();
-        if (sc != null)
+        if (other.GetComponent<SideCollider>() != null)
             this.ChangeDirection();
     }
 }

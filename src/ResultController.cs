@@ -47,7 +47,7 @@ public abstract class ResultController : MonoBehaviour, CBComponent<AudioSystem>
 	public virtual IEnumerator ShowScreen ()
 	{
 		View.VisibilityController.FadeIn ();
-		// Yields false each frame until the fade-in reaches Visible, then true once; if the fade
+		// Yields false each frame until the fade-in reaches Shown, then true once; if the fade
 		// never finishes, this never ends.
 		while (View.VisibilityController.State != ZalveTec.UI.VisibilityState.Shown) {
 			yield return false;

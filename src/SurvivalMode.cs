@@ -115,10 +115,8 @@ public class SurvivalMode : GameMode
 	{
         ScoreUI.ScorePoolView.Hide();
 
-        var result = CurrentWave;
-		
 		// The waves cleared give both the rank and the result value.
 		levelShared.ResultMVC.Model.Rank = CurrentWave;
-		levelShared.ResultMVC.Model.ResultValue.intValue = result;
+		levelShared.ResultMVC.Model.ResultValue.intValue = CurrentWave;
 	}
 }

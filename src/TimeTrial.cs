@@ -138,8 +138,7 @@ public class TimeTrial : GameMode
 
             if (OverallTime > 0)
 			{
-				var target = 1f - Timer / OverallTime;
-				ScoreUI.ScoreBarView.BarFillTarget = target;
+				ScoreUI.ScoreBarView.BarFillTarget = 1f - Timer / OverallTime;
 			}
 			else
 			{
@@ -154,8 +153,8 @@ public class TimeTrial : GameMode
         {
             // A star is lost once the bar falls below its share of the time left; this line
             // divides by OverallTime with no zero check.
-            var rank = 1f - ((OverallTime - ranks[rankIndex]) / OverallTime);
-            if (ScoreUI.ScoreBarView.BarFill < rank && unlockedRanks[rankIndex] == true)
+            var rankThreshold = 1f - ((OverallTime - ranks[rankIndex]) / OverallTime);
+            if (ScoreUI.ScoreBarView.BarFill < rankThreshold && unlockedRanks[rankIndex] == true)
             {
                 unlockedRanks[rankIndex] = false;
                 var animationReference = ScoreUI.ScoreBarView.StarMarkerAnimations.RankReached[rankIndex];

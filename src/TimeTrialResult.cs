@@ -34,12 +34,10 @@ public class TimeTrialResult : ResultController
     {
         base.ProcessLevelSolved();
 
-        var levelId = gameDataSystem.CurrentLevelId;
         var levelRank = gameDataSystem.GetCurrentLevelRank();
         var levelHighscore = (int)gameDataSystem.GetCurrentLevelHighscore();
 
-        string getTextToSet = localisationSystem.Manager.GetData(LevelSolvedText).GetText();
-        View.SetResultText(getTextToSet);
+        View.SetResultText(localisationSystem.Manager.GetData(LevelSolvedText).GetText());
         View.ShowCurrentRank(levelRank);
 
         if (levelRank < Model.Rank)
